@@ -28,7 +28,7 @@ namespace JalvoLia.Drawing {
         public DataNode this[int index]
         {
             get { return (DataNode)List[index]; }
-            set { List[index] = value; }
+            set { value.Parent = ParentNode; List[index] = value; }
         }
 
     }

@@ -24,10 +24,10 @@ namespace JalvoLia.Drawing
 
         public void Dispose()
         {
-            // Disposed is never set here, so a second call disposes the same objects again.
             if (Disposed == true) return;
             graphicFunctions.Dispose();
             dummy.Dispose();
+            Disposed = true;
         }
 
         /// <summary>

@@ -25,6 +25,7 @@ namespace JalvoLia.Drawing
             if (Disposed == true) return;
             graphicFunctions.Dispose();
             dummy.Dispose();
+            Disposed = true;
         }
 
         /// <summary>
@@ -94,9 +95,9 @@ namespace JalvoLia.Drawing
                 if (parentNode.DrawText == true && parentNode.Text.Trim().Length > 0)
                 {
                     this.SetTextSize(parentNode);
-                    // This replaces MaxCurrentX instead of taking the larger value, so a shorter
-                    // node visited later can lower the recorded width.
-                    this.MaxCurrentX = valueX + parentNode.TextWidth;
+                    // Keeps the larger value, so a shorter node visited later cannot lower the
+                    // recorded width.
+                    this.MaxCurrentX = Math.Max(this.MaxCurrentX, valueX + parentNode.TextWidth);
                 }
                 for (int i = 0; i < parentNode.Nodes.Count; i++)
                 {

@@ -64,6 +64,19 @@ namespace JalvoLia.Drawing.Tests
         }
 
         [Fact]
+        public void ReplacingAChildSetsItsParentSoTheTreeLaysOut()
+        {
+            var root = SampleTree();
+            var replacement = Node("c");
+            root.Nodes[0] = replacement;
+            Assert.Same(root, replacement.Parent);
+
+            using var generator = new TreeGenerator(10, 10, 24, 24);
+            generator.InitializeXYCoordinates(root);
+            Assert.Equal("1.1", replacement.RelativeIndex);
+        }
+
+        [Fact]
         public void TreeLaysOutInPreOrderAndDraws()
         {
             var root = SampleTree();
@@ -80,6 +93,17 @@ namespace JalvoLia.Drawing.Tests
             Assert.Equal(96 + 24, generator.GetImageHeight());
 
             Assert.True(Ink(generator.GetImageWidth(), generator.GetImageHeight(), g => generator.DrawNodes(g, root)) > 0);
+        }
+
+        [Fact]
+        public void TreeImageIsAsWideAsItsWidestLabel()
+        {
+            var root = Node("root", "A very long root label that is wide");
+            root.Nodes.Add(Node("x", "x"));
+            using var generator = new TreeGenerator(10, 10, 24, 24);
+            generator.InitializeXYCoordinates(root);
+
+            Assert.Equal(24 + (int)Measure(root.Text).Width + 24, generator.GetImageWidth());
         }
 
         [Fact]
