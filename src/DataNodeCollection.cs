@@ -1,7 +1,9 @@
 using System.Collections;
+using System.Runtime.Serialization;
 
 namespace JalvoLia.Drawing {
-    public class DataNodeCollection : CollectionBase
+    [System.Serializable()]
+    public class DataNodeCollection : CollectionBase, ISerializable
     {
 
         private DataNode ParentNode;
@@ -9,6 +11,19 @@ namespace JalvoLia.Drawing {
         public DataNodeCollection(DataNode parentNode)
         {
             ParentNode = parentNode;
+        }
+
+        // CollectionBase is not serializable here, so the owner and the items are stored by hand.
+        protected DataNodeCollection(SerializationInfo info, StreamingContext context)
+        {
+            ParentNode = (DataNode)info.GetValue("ParentNode", typeof(DataNode));
+            InnerList.AddRange((DataNode[])info.GetValue("Items", typeof(DataNode[])));
+        }
+
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("ParentNode", ParentNode);
+            info.AddValue("Items", InnerList.ToArray(typeof(DataNode)));
         }
 
         public void Add(DataNode item)

@@ -273,6 +273,7 @@ namespace JalvoLia.Drawing
                 g.DrawLine(ShadowPen, secondRect.Left + 1, secondRect.Bottom, (secondRect.Width + (x - 1)), secondRect.Bottom);
                 ShadowPen.Dispose();
                 borderPen.Dispose();
+                gPath.Dispose();
 
 
                 SolidBrush textBrush = new SolidBrush(node.TextColor);

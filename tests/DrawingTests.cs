@@ -61,6 +61,17 @@ namespace JalvoLia.Drawing.Tests
 
             root.Nodes.Remove(a);
             Assert.Same(b, Assert.Single(root.Nodes));
+
+            // A tree, its child collections included, can be stored and read back.
+            var stream = new System.IO.MemoryStream();
+#pragma warning disable SYSLIB0011
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            formatter.Serialize(stream, SampleTree());
+            stream.Position = 0;
+            var copy = (DataNode)formatter.Deserialize(stream);
+#pragma warning restore SYSLIB0011
+            Assert.Same(copy.Nodes[0], copy.Nodes[0].Nodes[1].Parent);
+            Assert.Equal("a2", copy.Nodes[0].Nodes[1].UniqueID);
         }
 
         [Fact]
