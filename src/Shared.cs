@@ -64,13 +64,13 @@ namespace JalvoLia.Drawing
             {
                 // Root nodes have no incoming connector.
                 if (node.Parent == null) return;
-                x1 = (float)parentPositionX;
-                y1 = (float)parentPositionY;
+                x1 = parentPositionX;
+                y1 = parentPositionY;
                 x2 = GetMarkerCenterX(node.X);
                 y2 = GetMarkerCenterY(node.Y);
                 // The start point is moved down by half a marker height from the given parent
                 // marker centre.
-                y1 = y1 + (float)((double)this.MarkerHeight * .50);
+                y1 = y1 + (float)(this.MarkerHeight * .50);
                 PointF point1 = new PointF(x1, y1);
                 PointF point2 = new PointF(x2, y2);
                 PointF[] points = {point1, point2};
@@ -111,7 +111,7 @@ namespace JalvoLia.Drawing
                 x3 = GetMarkerCenterX(node.X);
                 y3 = GetMarkerCenterY(node.Y);
                 // The vertical run starts half a marker height below the parent's marker centre.
-                y1 = y1 + (float)((double)this.MarkerHeight * .50);
+                y1 = y1 + (float)(this.MarkerHeight * .50);
 
                 PointF point1 = new PointF(x1, y1);
                 PointF point2 = new PointF(x2, y2);
@@ -150,9 +150,9 @@ namespace JalvoLia.Drawing
                 textFormat.LineAlignment = StringAlignment.Center;
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 
-                markerCenterX = (float)GetMarkerCenterX((int)node.X);
-                markerCenterY = (float)GetMarkerCenterY((int)node.Y);
-                markerCenterX = markerCenterX - (float)0.5;
+                markerCenterX = GetMarkerCenterX(node.X);
+                markerCenterY = GetMarkerCenterY(node.Y);
+                markerCenterX = markerCenterX - 0.5f;
                 g.DrawString(node.Text, node.TextFont, textBrush, markerCenterX, markerCenterY, textFormat);
                 textBrush.Dispose();
                 textFormat.Dispose();
@@ -183,8 +183,8 @@ namespace JalvoLia.Drawing
                 textFormat.LineAlignment = StringAlignment.Center;
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 
-                markerCenterX = GetMarkerCenterX((int)node.X);
-                markerCenterY = GetMarkerCenterY((int)node.Y);
+                markerCenterX = GetMarkerCenterX(node.X);
+                markerCenterY = GetMarkerCenterY(node.Y);
                 // Nodes with text have their image or name pushed 37 pixels right of the marker
                 // centre; nodes without text are pulled 20 pixels left.
                 markerCenterX = node.Text.Length != 0
@@ -227,10 +227,8 @@ namespace JalvoLia.Drawing
             int height = node.TextHeight;
             // xWidth and yHeight are the right and bottom edges, where the right and bottom corner
             // arcs start.
-            int xWidth = Convert.ToInt32(x + width);
-            int yHeight = Convert.ToInt32(y + height);
-            int dimWidth = Convert.ToInt32(width - xWidth);
-            int dimHeight = Convert.ToInt32(height - yHeight);
+            int xWidth = x + width;
+            int yHeight = y + height;
             float start = 90;
 
             try
