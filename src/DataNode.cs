@@ -287,9 +287,9 @@ namespace JalvoLia.Drawing
                 // The hit box is the measured text box from X,Y, with both edges inclusive; a node
                 // with no drawn text has zero width and height and only matches its exact corner
                 // point.
-                int ax = node.X + node.TextWidth;
-                int ay = node.Y + node.TextHeight;
-                if (x >= node.X && x <= ax && y >= node.Y && y <= ay)
+                int right = node.X + node.TextWidth;
+                int bottom = node.Y + node.TextHeight;
+                if (x >= node.X && x <= right && y >= node.Y && y <= bottom)
                 {
                     this.ReturnNode = node;
                     this.StopRecursion = true;

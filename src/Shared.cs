@@ -225,11 +225,10 @@ namespace JalvoLia.Drawing
             int y = node.Y;
             int width = node.TextWidth;
             int height = node.TextHeight;
-            // xWidth and yHeight are the right and bottom edges, where the right and bottom corner
-            // arcs start.
-            int xWidth = x + width;
-            int yHeight = y + height;
-            float start = 90;
+            // The right and bottom corner arcs start at the right and bottom edges.
+            int right = x + width;
+            int bottom = y + height;
+            float sweepAngle = 90;
 
             try
             {
@@ -241,18 +240,18 @@ namespace JalvoLia.Drawing
                 bgBrush.Dispose();
 
                 Rectangle upperLeftCorner = new Rectangle(x, y, roundSize.Width, roundSize.Height);
-                Rectangle upperRightCorner = new Rectangle(xWidth, y, roundSize.Width, roundSize.Height);
-                Rectangle bottomLeftCorner = new Rectangle(x, yHeight, roundSize.Width, roundSize.Height);
-                Rectangle bottomRightCorner = new Rectangle(xWidth, yHeight, roundSize.Width, roundSize.Height);
+                Rectangle upperRightCorner = new Rectangle(right, y, roundSize.Width, roundSize.Height);
+                Rectangle bottomLeftCorner = new Rectangle(x, bottom, roundSize.Width, roundSize.Height);
+                Rectangle bottomRightCorner = new Rectangle(right, bottom, roundSize.Width, roundSize.Height);
                 // The middle rectangle starts half a corner down and is one corner wider than the
                 // text, joining the four arcs into one outline.
                 Rectangle secondRect = new Rectangle(x, y + roundSize.Height / 2, width + roundSize.Width, height);
                 GraphicsPath gPath = new GraphicsPath();
-                gPath.AddArc(upperLeftCorner, 180, start);
-                gPath.AddArc(upperRightCorner, 270, start);
+                gPath.AddArc(upperLeftCorner, 180, sweepAngle);
+                gPath.AddArc(upperRightCorner, 270, sweepAngle);
                 gPath.AddRectangle(secondRect);
-                gPath.AddArc(bottomLeftCorner, 90, start);
-                gPath.AddArc(bottomRightCorner, 360, start);
+                gPath.AddArc(bottomLeftCorner, 90, sweepAngle);
+                gPath.AddArc(bottomRightCorner, 360, sweepAngle);
 
                 Color ShadowColor = Color.White;
                 fillBrush = new SolidBrush(ShadowColor);
